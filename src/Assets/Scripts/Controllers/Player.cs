@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class Player : MonoBehaviour
+{
+    private void Start ()
+	{
+		Slingshot.inst.startSlingshotting ();
+	}
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class GameBackground : MonoBehaviour {
+
+	public ScrObj_Background bkgInfo;
+}

@@ -1,0 +1,33 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+
+public enum BackgroundType {
+    forest,
+    hills,
+    autumn,
+    hell,
+    desert,
+    laboratory,
+    moscow
+}
+
+public enum BirdLevel {
+    high,
+    low
+}
+
+
+/// <summary>
+/// Способ оплаты товара в магазине
+/// </summary>
+public enum PaymentType {
+    /// <summary>
+    /// Реальными деньгами
+    /// </summary>
+    Real,
+    /// <summary>
+    /// Игровой валютой
+    /// </summary>
+    Coin,
+}
