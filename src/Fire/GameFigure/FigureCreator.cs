@@ -168,9 +168,10 @@ public class FigureCreator : MonoBehaviour
 		fig.hitEvent -= onFigureHit;
 		fig.onDestoyEvent -= onDestroyFigure;
 
+		bool wasGameOver = IsGameOver;
 		checkLostPiece (fig, whatHit);
 
-		if (IsGameOver) {
+		if (IsGameOver && !wasGameOver) {
 			if (gameOverEvent != null) {
 				gameOverEvent ();
 			}

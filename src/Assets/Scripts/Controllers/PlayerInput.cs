@@ -45,6 +45,7 @@ public class PlayerInput : MonoBehaviour
 		Vector3 pos = Cam.inst.getWorldPoint (screenPos);
 		pos.z = 0f;
 		touchDownPos = pos;
+		movePos = pos;
 		tapDown = true;
 
 		if (inputDown != null)

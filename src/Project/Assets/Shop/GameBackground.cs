@@ -25,7 +25,7 @@ public enum PaymentType {
     /// <summary>
     /// Реальными деньгами
     /// </summary>
-    Real,
+    InApp,
     /// <summary>
     /// Игровой валютой
     /// </summary>

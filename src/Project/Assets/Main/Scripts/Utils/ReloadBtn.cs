@@ -6,6 +6,6 @@ using UnityEngine.SceneManagement;
 public class ReloadBtn : MonoBehaviour {
 
     public void reloadScene() {
-        SceneManager.LoadScene("SampleScene");
+        SceneManager.LoadScene("game");
     }
 }
