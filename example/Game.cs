@@ -239,50 +239,50 @@ public static class Game
 			return;
 		int frames = 1;
 		float number (int i) => float.Parse (words [i], CultureInfo.InvariantCulture);
-		switch (words [0]) {
-		case "click":
-			string[] target = words [1].Split ('.');
-			Type type = typeof (UiScreen).Assembly.GetType (target [0]);
-			MethodInfo method = type.GetMethod (target [1]);
-			int next = 2;
-			object[] args = method.GetParameters ().Select (p => p.ParameterType == typeof (Vector3) ? (object)new Vector3 (number (next++), number (next++), number (next++)) : number (next++)).ToArray ();
-			try {
+		try {
+			switch (words [0]) {
+			case "click":
+				string[] target = words [1].Split ('.');
+				Type type = typeof (UiScreen).Assembly.GetType (target [0]);
+				MethodInfo method = type.GetMethod (target [1]);
+				int next = 2;
+				object[] args = method.GetParameters ().Select (p => p.ParameterType == typeof (Vector3) ? (object)new Vector3 (number (next++), number (next++), number (next++)) : number (next++)).ToArray ();
 				method.Invoke (Object.FindObjectOfType (type), args);
-			} catch (TargetInvocationException e) {
-				Console.WriteLine (e.InnerException.GetType ().Name + ": " + e.InnerException.Message);
+				break;
+			case "touch":
+			case "drag":
+				Input.touches = new [] { new Touch { position = new Vector2 (number (1), number (2)), phase = words [0] == "touch" ? TouchPhase.Began : TouchPhase.Moved } };
+				break;
+			case "release":
+				Input.touches = Input.touches.Select (t => new Touch { position = t.position, phase = TouchPhase.Ended }).ToArray ();
+				break;
+			case "mouse":
+				Input.mouseHeld = words [1] == "down";
+				break;
+			case "collide":
+			case "trigger":
+				Collider2D figure = Object.FindObjectsOfType<Figure> ().Last ().GetComponentsInChildren<Collider2D> () [0];
+				Collider2D other = Object.FindObjectsOfType<Collider2D> ().Last (c => c.name.StartsWith (words [1]));
+				bool hit = words [0] == "collide";
+				figure.gameObject.SendMessage (hit ? "OnCollisionEnter2D" : "OnTriggerStay2D", hit ? new Collision2D { collider = other } : other);
+				other.gameObject.SendMessage (hit ? "OnCollisionEnter2D" : "OnTriggerStay2D", hit ? new Collision2D { collider = figure } : figure);
+				break;
+			case "send":
+				Object.FindObjectsOfType<Transform> ().First (t => t.name.StartsWith (words [1])).gameObject.SendMessage (words [2]);
+				break;
+			case "wait":
+				frames = Math.Max (1, (int)Math.Round (number (1) / Engine.frameTime));
+				break;
+			case "show":
+				foreach (Transform root in Object.FindObjectsOfType<Transform> ().Where (t => t.parent == null))
+					show (root, "");
+				break;
+			default:
+				Console.WriteLine ("unknown command: " + line);
+				break;
 			}
-			break;
-		case "touch":
-		case "drag":
-			Input.touches = new [] { new Touch { position = new Vector2 (number (1), number (2)), phase = words [0] == "touch" ? TouchPhase.Began : TouchPhase.Moved } };
-			break;
-		case "release":
-			Input.touches = Input.touches.Select (t => new Touch { position = t.position, phase = TouchPhase.Ended }).ToArray ();
-			break;
-		case "mouse":
-			Input.mouseHeld = words [1] == "down";
-			break;
-		case "collide":
-		case "trigger":
-			Collider2D figure = Object.FindObjectsOfType<Figure> ().Last ().GetComponentsInChildren<Collider2D> () [0];
-			Collider2D other = Object.FindObjectsOfType<Collider2D> ().Last (c => c.name.StartsWith (words [1]));
-			bool hit = words [0] == "collide";
-			figure.gameObject.SendMessage (hit ? "OnCollisionEnter2D" : "OnTriggerStay2D", hit ? new Collision2D { collider = other } : other);
-			other.gameObject.SendMessage (hit ? "OnCollisionEnter2D" : "OnTriggerStay2D", hit ? new Collision2D { collider = figure } : figure);
-			break;
-		case "send":
-			Object.FindObjectsOfType<Transform> ().First (t => t.name.StartsWith (words [1])).gameObject.SendMessage (words [2]);
-			break;
-		case "wait":
-			frames = Math.Max (1, (int)Math.Round (number (1) / Engine.frameTime));
-			break;
-		case "show":
-			foreach (Transform root in Object.FindObjectsOfType<Transform> ().Where (t => t.parent == null))
-				show (root, "");
-			break;
-		default:
-			Console.WriteLine ("unknown command: " + line);
-			break;
+		} catch (Exception e) {
+			Console.WriteLine ("cannot do \"" + line + "\": " + e.GetBaseException ().Message);
 		}
 		for (int i = 0; i < frames; i++) {
 			Engine.Step ();
