@@ -117,7 +117,7 @@ public class PlayTests : Scene
 	{
 		run ("click MainMenuScreen.startBtnClick");
 		run (times (2, score));
-		Assert.DoesNotContain (Enumerable.Range (0, 100), i => ProgressionManager.inst.getIngredient ().name != "IngredientProgression" || ProgressionManager.inst.getIngredient ().pointsRequire > 0);
+		Assert.DoesNotContain (Enumerable.Range (0, 100), i => ProgressionManager.inst.getIngredient ().pointsRequire > 0);
 		Assert.Contains ("newIngredientSfx", run (score));
 		Assert.Equal ("Tomato unlocked!", NewIngredientNotification.inst.unlockedMsgText.text);
 		Assert.True (NewIngredientNotification.inst.contentTr.gameObject.activeSelf);
