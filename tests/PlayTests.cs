@@ -22,7 +22,7 @@ public class PlayTests : Scene
 	public void aPullShootsTheFigureAgainstItAndAShortOneShootsNothing ()
 	{
 		run ("click MainMenuScreen.startBtnClick");
-		Assert.Contains ("Sfx: PlayOneShot ropeSfx", run ("touch 540 900", "drag 540 880", "release"));
+		Assert.Contains ("Sfx: PlayOneShot ropeSfx", run ("touch 540 900", "release", "touch 540 900", "drag 540 880", "release"));
 		Assert.Equal (FigureCreator.inst.createPosTr, newestFigure ().transform.parent);
 		run ("touch 540 900", "drag 540 500");
 		LineRenderer preview = Slingshot.inst.GetComponentsInChildren<LineRenderer> () [1];
