@@ -16,7 +16,7 @@ namespace UnityEngine
 		internal static void reset () { deltaTime = fixedTime = time = levelLoadTime = 0; timeScale = 1; }
 	}
 
-	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+	public enum TouchPhase { Began, Moved, Stationary, Ended }
 
 	public struct Touch
 	{
