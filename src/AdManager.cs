@@ -46,7 +46,11 @@ public class AdManager : MonoBehaviour
 			float t1 = Time.fixedTime;
 			yield return www;
 			if (www.error == null || www.error == string.Empty) {
+#if UNITY_IOS
+				Advertisement.Initialize (iosGameID);
+#else
 				Advertisement.Initialize (androidGameID);
+#endif
 				unityAdsInitialized = true;
 				Debug.Log ("Ads Initialized. There is an internet connection!");
 				break;

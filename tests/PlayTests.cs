@@ -21,6 +21,7 @@ public class PlayTests : Scene
 	[Fact]
 	public void aPullShootsTheFigureAgainstItAndAShortOneShootsNothing ()
 	{
+		ProgressionManager.inst.getIngredient ().mass = 2;
 		run ("click MainMenuScreen.startBtnClick");
 		Assert.Contains ("Sfx: PlayOneShot ropeSfx", run ("touch 540 900", "release", "touch 540 900", "drag 540 880", "release"));
 		Assert.Equal (FigureCreator.inst.createPosTr, newestFigure ().transform.parent);
@@ -31,6 +32,7 @@ public class PlayTests : Scene
 		Assert.Contains ("shootSfx", run ("release"));
 		Assert.Null (f.transform.parent);
 		float speed = part (f).velocity.y;
+		Assert.Equal (speed, (preview.points [1] - preview.points [0]).y / Time.fixedDeltaTime, 0.5);
 		run ("wait 0.2");
 		Assert.True (part (f).transform.position.y > -4 && part (f).velocity.y < speed);
 	}
@@ -123,7 +125,7 @@ public class PlayTests : Scene
 		Assert.True (NewIngredientNotification.inst.contentTr.gameObject.activeSelf);
 		run ("wait 1.1");
 		Assert.False (NewIngredientNotification.inst.contentTr.gameObject.activeSelf);
-		Assert.Contains (Enumerable.Range (0, 100), i => ProgressionManager.inst.getIngredient ().pointsRequire == 3);
+		Assert.InRange (Enumerable.Range (0, 1000).Count (i => ProgressionManager.inst.getIngredient ().pointsRequire == 3), 400, 600);
 	}
 
 	[Fact]

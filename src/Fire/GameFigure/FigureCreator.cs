@@ -117,9 +117,9 @@ public class FigureCreator : MonoBehaviour
 
 		while(length<previewLength){
 
-			previewBall.position += velocity * previewMass * Time.fixedDeltaTime;
+			previewBall.position += velocity * Time.fixedDeltaTime;
 
-			velocity += (Vector3)Physics2D.gravity * previewMass * Time.fixedDeltaTime;
+			velocity += (Vector3)Physics2D.gravity * Time.fixedDeltaTime;
 			linePoints.Add (previewBall.transform.position);
 	
 			length += (previewBall.position - prevBallPos).magnitude;

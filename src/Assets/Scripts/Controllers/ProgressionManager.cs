@@ -108,7 +108,7 @@ public class ProgressionManager : MonoBehaviour
 	{
 		foreach (IngredientProgression p in allIngredients)
 		{
-			if (BestScore >= p.pointsRequire)
+			if (BestScore >= p.pointsRequire && possibleIngredients.Contains(p) == false)
 				possibleIngredients.Add(p);
 		}
 	}
