@@ -35,7 +35,7 @@ public class MoneyManager : MonoBehaviour {
 
 	public void generateCoin(Vector3 pos)
 	{
-		Coin c= Instantiate(coinInst,pos,Quaternion.identity) as Coin;
+		Coin c= Instantiate(coinInst,pos,Quaternion.identity);
 		c.finished += onCoinFinished;
 	}
 

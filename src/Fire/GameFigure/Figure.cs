@@ -142,7 +142,7 @@ public class Figure : MonoBehaviour
 
 		Vector3 totalForce = dir * FigureCreator.inst.shootForce;
 
-		Vector3 forcePerLit = totalForce / (float)bodies.Length;
+		Vector3 forcePerLit = totalForce / bodies.Length;
 
 		foreach (Rigidbody2D body in bodies) {
 			body.AddForce (forcePerLit, ForceMode2D.Impulse);

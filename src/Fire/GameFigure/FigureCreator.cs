@@ -67,7 +67,7 @@ public class FigureCreator : MonoBehaviour
 
 		figureInst = config.figureInstance;
 
-		nextFigure = Instantiate (figureInst, createPosTr.position, Quaternion.identity) as Figure;
+		nextFigure = Instantiate (figureInst, createPosTr.position, Quaternion.identity);
 
 		nextFigure.init (config);
 
