@@ -128,7 +128,7 @@ public class MenuTests : Scene
 	[Fact]
 	public void resetEverythingClearsSavedValues ()
 	{
-		run ("click MainMenuScreen.goInstagram", "click ProgressionManager.resetEverythign");
+		run ("click MainMenuScreen.goInstagram", "click ProgressionManager.resetEverything");
 		Assert.Equal (0, MoneyManager.inst.CoinsAmount);
 		Assert.True (MainMenuScreen.inst.instagramCoinTr.gameObject.activeSelf);
 	}

@@ -34,12 +34,12 @@ public class HotMaker : MonoBehaviour
 	private void onFigureCreated (Figure f)
 	{
 		f.inThroatEvent += onIngredientInThroat;
-		f.onDestoyEvent += onFigureDestroy;
+		f.onDestroyEvent += onFigureDestroy;
 	}
 
 	private void onFigureDestroy (Figure f,Collider2D col)
 	{
-		f.onDestoyEvent -= onFigureDestroy;
+		f.onDestroyEvent -= onFigureDestroy;
 		if (!f.WasInThroat) {
 			inRowAmount=0;
 			if (hot) {

@@ -6,7 +6,7 @@ public class Figure : MonoBehaviour
 
 	public event Action<Figure,Collider2D> hitEvent;
 	public event Action<Figure> inThroatEvent;
-	public event Action<Figure,Collider2D> onDestoyEvent;
+	public event Action<Figure,Collider2D> onDestroyEvent;
 
 	[SerializeField]
 	private HotFx hotFxInst;
@@ -111,8 +111,8 @@ public class Figure : MonoBehaviour
 		destroyed = true;
 		StopAllCoroutines ();
 		inThroatEvent = null;
-		if (onDestoyEvent != null) {
-			onDestoyEvent (myself,col);
+		if (onDestroyEvent != null) {
+			onDestroyEvent (myself,col);
 		}
 		Destroy (gameObject);
 
@@ -142,10 +142,10 @@ public class Figure : MonoBehaviour
 
 		Vector3 totalForce = dir * FigureCreator.inst.shootForce;
 
-		Vector3 forcePerLit = totalForce / bodies.Length;
+		Vector3 forcePerBody = totalForce / bodies.Length;
 
 		foreach (Rigidbody2D body in bodies) {
-			body.AddForce (forcePerLit, ForceMode2D.Impulse);
+			body.AddForce (forcePerBody, ForceMode2D.Impulse);
 		}
 	}
 
@@ -155,10 +155,10 @@ public class Figure : MonoBehaviour
 
 		Rigidbody2D[] bodies = GetComponentsInChildren<Rigidbody2D> ();
 
-		float massPerLit = totalMass / bodies.Length;
+		float massPerBody = totalMass / bodies.Length;
 
 		foreach (Rigidbody2D body in bodies) {
-			body.mass = massPerLit;
+			body.mass = massPerBody;
 		}
 
 		if (HotMaker.inst.IsHot) {

@@ -72,7 +72,7 @@ public class FigureCreator : MonoBehaviour
 		nextFigure.init (config);
 
 		nextFigure.hitEvent += onFigureHit;
-		nextFigure.onDestoyEvent += onDestroyFigure;
+		nextFigure.onDestroyEvent += onDestroyFigure;
 
 		nextFigure.transform.SetParent (createPosTr);
 
@@ -166,7 +166,7 @@ public class FigureCreator : MonoBehaviour
 	private void onDestroyFigure (Figure fig,Collider2D whatHit)
 	{
 		fig.hitEvent -= onFigureHit;
-		fig.onDestoyEvent -= onDestroyFigure;
+		fig.onDestroyEvent -= onDestroyFigure;
 
 		bool wasGameOver = IsGameOver;
 		checkLostPiece (fig, whatHit);

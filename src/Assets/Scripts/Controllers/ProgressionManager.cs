@@ -143,7 +143,7 @@ public class ProgressionManager : MonoBehaviour
 	}
 
 	[ContextMenu("Reset Everything")]
-	public void resetEverythign ()
+	public void resetEverything ()
 	{
 		PlayerPrefs.DeleteAll();
 	}

@@ -19,7 +19,7 @@ public class Giant : MonoBehaviour
 	private void Start ()
 	{
 		MainMenuScreen.inst.startEvent += onGameStart;
-		FigureCreator.inst.figureCreatedEvent += figureCreatedEvent;
+		FigureCreator.inst.figureCreatedEvent += onFigureCreated;
 	}
 
 	private void Update ()
@@ -32,7 +32,7 @@ public class Giant : MonoBehaviour
 		animator.SetTrigger("start");
 	}
 
-	void figureCreatedEvent (Figure f)
+	void onFigureCreated (Figure f)
 	{
 		f.inThroatEvent += onFigureInThroat;
 	}
